@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class ScaleTo : MonoBehaviour {
+	private bool isScaleOut;
+	public float  ScaleUp,ScaleDown,Speed;
+	private bool isScalein=true;
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+			if (isScalein) {
+			gameObject.transform.localScale=new Vector3(gameObject.transform.localScale.x-Speed,gameObject.transform.localScale.y-Speed,0);
+				if(gameObject.transform.localScale.y<=ScaleDown)
+				{
+					isScalein=false;
+				isScaleOut=true;
+				}
+		}
+			if(isScaleOut)
+			{
+			gameObject.transform.localScale=new Vector3(gameObject.transform.localScale.x+Speed,gameObject.transform.localScale.y+Speed,0);
+				if(gameObject.transform.localScale.x>=ScaleUp)
+				{
+					isScalein=true;
+				isScaleOut=false;
+				}
+			}
+	}
+}
