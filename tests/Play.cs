@@ -9,6 +9,7 @@ using Xunit;
 public abstract class Play
 {
 	protected readonly StringWriter log = new StringWriter();
+	static int placed;
 
 	protected Play(string scene = "MainMenu")
 	{
@@ -38,14 +39,21 @@ public abstract class Play
 		return o;
 	}
 
-	// A script on its own object, its GameObject fields handed objects of their names, out of the way.
+	// A script on its own object, its GameObject fields handed objects of their names, each in a place of
+	// its own out of the way.
 	protected static T Tool<T>(float x = 0, float y = 0) where T : MonoBehaviour, new()
 	{
 		T script = Make(typeof(T).Name, 3, x, y).AddComponent<T>();
 		foreach (var field in typeof(T).GetFields())
 			if (field.FieldType == typeof(GameObject) && field.GetValue(script) == null)
-				field.SetValue(script, Make(field.Name, 6, 50, 50));
+				field.SetValue(script, Make(field.Name, 6, 20 + 2 * (placed++ % 100), 50));
 		return script;
+	}
+
+	protected static void Place(GameObject o, float x, float y, GameObject parent = null)
+	{
+		o.transform.SetParent(parent?.transform);
+		o.transform.position = new Vector3(x, y, 0);
 	}
 
 	protected static GameObject Child(GameObject o, int index) => o.transform.GetChild(index).gameObject;
