@@ -84,4 +84,22 @@ public abstract class Play
 	}
 
 	protected static void DropAway(Component tool) => Drag(tool, () => new Vector3(3, -3.5f, 0));
+
+	// Dropped away from its target, the tool goes back to its place, and its button and pointer return.
+	protected static void DroppedElsewhere(Type type, float x, float y)
+	{
+		var tool = (MonoBehaviour)typeof(Play).GetMethod(nameof(Tool), System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+			.MakeGenericMethod(type).Invoke(null, new object[] { -1f, -1f });
+		if (type == typeof(AntDragScript))
+			tool.gameObject.AddComponent<DoctorScaleTo>();
+		DropAway(tool);
+		Player.Run(0.3f);
+		Assert.Equal(x, tool.transform.position.x, 3);
+		Assert.Equal(y, tool.transform.position.y, 3);
+		var button = type.GetField("button")?.GetValue(tool) as GameObject;
+		Assert.True(button == null || button.GetComponent<MeshRenderer>().enabled && button.GetComponent<ScaleTo>().enabled);
+		foreach (var name in new[] { "Pointer", "SteelPointer", "StethoPoint", "NeedelPoint", "ToolPointer" })
+			if (type.GetField(name)?.GetValue(tool) is GameObject pointer)
+				Assert.Equal(name == "ToolPointer", pointer.activeSelf);
+	}
 }
