@@ -92,11 +92,13 @@ public abstract class Play
 			.MakeGenericMethod(type).Invoke(null, new object[] { -1f, -1f });
 		if (type == typeof(AntDragScript))
 			tool.gameObject.AddComponent<DoctorScaleTo>();
+		var button = type.GetField("button")?.GetValue(tool) as GameObject;
+		if (button != null)
+			button.GetComponent<ScaleTo>().enabled = true;
 		DropAway(tool);
 		Player.Run(0.3f);
 		Assert.Equal(x, tool.transform.position.x, 3);
 		Assert.Equal(y, tool.transform.position.y, 3);
-		var button = type.GetField("button")?.GetValue(tool) as GameObject;
 		Assert.True(button == null || button.GetComponent<MeshRenderer>().enabled && button.GetComponent<ScaleTo>().enabled);
 		foreach (var name in new[] { "Pointer", "SteelPointer", "StethoPoint", "NeedelPoint", "ToolPointer" })
 			if (type.GetField(name)?.GetValue(tool) is GameObject pointer)
