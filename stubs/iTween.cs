@@ -61,9 +61,14 @@ public class iTween : MonoBehaviour
 		tween.time = Number(args, "time", 0);
 		tween.from = tween.Read();
 		tween.to = new Vector3(Number(args, "x", tween.from.x), Number(args, "y", tween.from.y), Number(args, "z", tween.from.z));
+		if (kind == Kind.Rotate)
+			tween.to = new Vector3(Near(tween.from.x, tween.to.x), Near(tween.from.y, tween.to.y), Near(tween.from.z, tween.to.z));
 		if (tween.time <= 0)
 			tween.Pass();
 	}
+
+	// iTween turns the short way: a target angle is moved by whole turns to within 180 degrees of the start.
+	static float Near(float from, float to) => to - 360f * (float)Math.Round((to - from) / 360f);
 
 	static float Number(Hashtable args, string key, float otherwise) => args.ContainsKey(key) ? Convert.ToSingle(args[key]) : otherwise;
 

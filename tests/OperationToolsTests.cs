@@ -81,6 +81,24 @@ public class OperationToolsTests : Play
 		Assert.Equal(-3.96f, X(Child(scalpel.Buttons, 2)));
 	}
 
+	// iTween turns the short way: picked up at rest and let go where it lies, the scalpel turns only between its two angles.
+	[Fact]
+	public void ScalpelPickedUpAndLetGoTurnsTheShortWay()
+	{
+		var scalpel = Tool<DragScalpel>(-3.97f, 0.042f);
+		scalpel.transform.rotation = Quaternion.Euler(0, 0, -48.87f);
+		Player.Press(Screen(-3.97f, 0.042f));
+		for (int frame = 0; frame < 40; frame++)
+		{
+			if (frame == 20)
+				Player.Release();
+			Player.Frame();
+			Assert.InRange(scalpel.transform.rotation.eulerAngles.z, 360 - 48.88f, 360 - 43.99f);
+			if (frame == 19 || frame == 39)
+				Assert.Equal(frame == 19 ? 316 : 311.13f, scalpel.transform.rotation.eulerAngles.z, 2);
+		}
+	}
+
 	[Fact]
 	public void OpenersPlacedInTurnOpenTheSkin()
 	{
