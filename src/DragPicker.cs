@@ -247,6 +247,5 @@ public class DragPicker : MonoBehaviour {
 		Heart.GetComponent<AudioSource>().enabled = false;
 		iTween.MoveTo(Heart,iTween.Hash("x",Tray.transform.position.x,"y",Tray.transform.position.y+1f,"time",1f,"easetype",iTween.EaseType.linear));
 		iTween.ScaleTo(Heart,iTween.Hash("x",0.2f,"y",0.2f,"time",1f,"easetype",iTween.EaseType.linear,"oncompletetarget",gameObject,"oncomplete","RemoveTray"));
-		Invoke("RemoveTray",1f);
 	}
 }

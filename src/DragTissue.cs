@@ -15,6 +15,7 @@ public class DragTissue : MonoBehaviour
     public GameObject nextButton;
     public GameObject Buttons;
     public GameObject pbar;
+    private bool isDone;
     void OnMouseDown()
     {
         screenPoint = Camera.main.WorldToScreenPoint(gameObject.transform.position);
@@ -55,8 +56,9 @@ public class DragTissue : MonoBehaviour
                 pbar.transform.GetChild(0).transform.localScale = new Vector3(1, pbar.transform.GetChild(0).transform.localScale.y + 0.01f, 0f);
                 Blood.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, Blood.GetComponent<tk2dSprite>().color.a - 0.01f);
             }
-            else
+            else if (!isDone)
             {
+                isDone = true;
                 pbar.SetActive(false);
                 onComplete();
             }

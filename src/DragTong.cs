@@ -21,6 +21,7 @@ public class DragTong : MonoBehaviour {
 
 			Pointer.transform.position = Heart.transform.position;
 			Pointer.SetActive (true);
+			gameObject.transform.GetChild (0).gameObject.SetActive (true);
 
 			gameObject.GetComponent<MeshRenderer> ().enabled = true;
 			button.transform.GetChild(0).gameObject.SetActive (true);

@@ -33,7 +33,7 @@ public class SplashStory2 : MonoBehaviour {
 	}
 	public void BackButton()
 	{
-		Application.LoadLevel ("");
+		Application.LoadLevel (Application.loadedLevel -1);
 
 	}
 

@@ -119,16 +119,16 @@ public class MenuAndFlowTests : Play
 	}
 
 	[Fact]
-	public void StoryTwoBackAsksForASceneNotInTheBuildAndStays()
+	public void StoryTwoNextLoadsTheMainMenuAndBackTheStoryBefore()
 	{
 		Application.LoadLevel("SplashStory2");
 		var story = Tool<SplashStory2>();
-		story.BackButton();
-		Assert.Contains("couldn't be loaded", log.ToString());
-		Assert.True(Application.loadedLevelName == "SplashStory2" && story != null);
 		story.NextButton();
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 		Assert.True(story == null);
+		Application.LoadLevel("SplashStory2");
+		Tool<SplashStory2>().BackButton();
+		Assert.Equal("SplashStory3", Application.loadedLevelName);
 	}
 
 	[Fact]

@@ -257,6 +257,8 @@ public class OperationToolsTests : Play
 		var tongs = Tool<DragTong>(-4.33f, 0.87f);
 		Place(tongs.Heart, 1, 1);
 		Off(tongs.TongonHeart);
+		DropAway(tongs);
+		Player.Run(0.3f);
 		Drag(tongs, tongs.Heart);
 		Assert.True(tongs.TongonHeart.activeSelf);
 		Player.Run(1);

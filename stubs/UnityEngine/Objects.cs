@@ -253,7 +253,8 @@ namespace UnityEngine
 		public Vector3 center { get; set; }
 		public Vector3 size { get; set; } = new Vector3(1, 1, 1);
 
-		public Bounds bounds => new Bounds(transform.position + Vector3.Scale(transform.lossyScale, center), Vector3.Scale(transform.lossyScale, size));
+		// As Unity's: an empty box while the collider is off or its object inactive.
+		public Bounds bounds => !enabled || !gameObject.activeInHierarchy ? new Bounds() : new Bounds(transform.position + Vector3.Scale(transform.lossyScale, center), Vector3.Scale(transform.lossyScale, size));
 	}
 
 	public class MeshRenderer : Component
