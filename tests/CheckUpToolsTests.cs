@@ -289,8 +289,8 @@ public class CheckUpToolsTests : Play
 		ant.PillPosition = Make("PillPosition").transform;
 		Place(ant.pimpleCollider, -1.65f, -4.33f, ant.gameObject);
 		ant.pimples = Make("pimples", 2);
-		Place(Child(ant.pimples, 0), 1, 1, ant.pimples); // placed, a child goes last
-		Place(Child(ant.pimples, 0), 2, -1, ant.pimples);
+		Place(Child(ant.pimples, 0), 1, 1, ant.pimples);
+		Place(Child(ant.pimples, 1), 2, -1, ant.pimples);
 		Off(ant.StarPart, ant.NextTToolPointer);
 		for (int i = 0; i < 2; i++)
 		{

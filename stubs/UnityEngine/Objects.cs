@@ -188,9 +188,12 @@ namespace UnityEngine
 		{
 			Vector3 at = position;
 			Quaternion turn = rotation;
-			parentTransform?.children.Remove(this);
-			parentTransform = newParent;
-			newParent?.children.Add(this);
+			if (newParent != parentTransform)
+			{
+				parentTransform?.children.Remove(this);
+				parentTransform = newParent;
+				newParent?.children.Add(this);
+			}
 			position = at;
 			rotation = turn;
 		}
