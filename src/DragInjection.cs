@@ -49,7 +49,7 @@ public class DragInjection : MonoBehaviour
         {
 			Pointer.SetActive(false);
             iTween.RotateTo(this.gameObject, new Vector3(0, 0, 270), 0.2f);
-            iTween.MoveTo(gameObject, iTween.Hash("x", (float)-4.08, "y", 0.14f, "time", .2f));
+            iTween.MoveTo(gameObject, iTween.Hash("x", -4.08f, "y", 0.14f, "time", .2f));
             for (int i = 0; i < 3; i++)
             {
                 gameObject.transform.GetChild(i).GetComponent<MeshRenderer>().enabled = false;
@@ -70,7 +70,7 @@ public class DragInjection : MonoBehaviour
 
     public void MoveOut()
     {
-        iTween.MoveTo(gameObject, iTween.Hash("x", (float)-4.08, "y", 0.14f, "time", .2f));
+        iTween.MoveTo(gameObject, iTween.Hash("x", -4.08f, "y", 0.14f, "time", .2f));
         for (int i = 0; i < 3; i++)
         {
             gameObject.transform.GetChild(i).GetComponent<MeshRenderer>().enabled = false;
@@ -94,7 +94,7 @@ public class DragInjection : MonoBehaviour
             iscollide = true;
             isDrag = true;
             Pointer.SetActive(false);
-            iTween.RotateTo(this.gameObject, iTween.Hash("z", (float)124, "time", 1f, "easetype", iTween.EaseType.linear));
+            iTween.RotateTo(this.gameObject, iTween.Hash("z", 124f, "time", 1f, "easetype", iTween.EaseType.linear));
 
             iTween.MoveTo(gameObject, iTween.Hash("x", Pointer.transform.position.x + 1, "y", Pointer.transform.position.y + 0.8f, "time", 1f, "easetype", iTween.EaseType.linear,
                                                   "oncompletetarget", gameObject, "oncomplete", "injectPatient"));
