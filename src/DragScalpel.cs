@@ -40,8 +40,7 @@ public class DragScalpel : MonoBehaviour {
 
 			button.transform.GetChild(0).gameObject.SetActive(true);
 			button.GetComponent<MeshRenderer>().enabled = false;
-			ScaleTo ScaleObject= button.GetComponent<ScaleTo>();
-			ScaleObject.enabled								= false;
+			button.GetComponent<ScaleTo>().enabled								= false;
 			handpointer.SetActive(true);
 		}
 	}//mouse down ends
@@ -56,8 +55,7 @@ public class DragScalpel : MonoBehaviour {
 			gameObject.GetComponent<MeshRenderer>().enabled = false;
 			button.transform.GetChild(0).gameObject.SetActive(false);
 			button.GetComponent<MeshRenderer>().enabled = true;
-			ScaleTo ScaleObject= button.GetComponent<ScaleTo>();
-			ScaleObject.enabled								= true;
+			button.GetComponent<ScaleTo>().enabled								= true;
 			handpointer.SetActive(false);
 		}
 	}//mouse up ends
