@@ -40,7 +40,7 @@ public class DragScalpel : MonoBehaviour {
 
 			button.transform.GetChild(0).gameObject.SetActive(true);
 			button.GetComponent<MeshRenderer>().enabled = false;
-			button.GetComponent<ScaleTo>().enabled								= false;
+			button.GetComponent<ScaleTo>().enabled = false;
 			handpointer.SetActive(true);
 		}
 	}//mouse down ends
@@ -55,7 +55,7 @@ public class DragScalpel : MonoBehaviour {
 			gameObject.GetComponent<MeshRenderer>().enabled = false;
 			button.transform.GetChild(0).gameObject.SetActive(false);
 			button.GetComponent<MeshRenderer>().enabled = true;
-			button.GetComponent<ScaleTo>().enabled								= true;
+			button.GetComponent<ScaleTo>().enabled = true;
 			handpointer.SetActive(false);
 		}
 	}//mouse up ends

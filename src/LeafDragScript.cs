@@ -58,7 +58,7 @@ public class LeafDragScript : MonoBehaviour {
 			gameObject.GetComponent<MeshRenderer>().enabled = true;
 			button.transform.GetChild(0).gameObject.SetActive		(true);
 			button.GetComponent<MeshRenderer>().enabled 			= false;
-			button.GetComponent<ScaleTo>().enabled											= false;
+			button.GetComponent<ScaleTo>().enabled = false;
 		}
 
 	}//mouse down ends
@@ -76,7 +76,7 @@ public class LeafDragScript : MonoBehaviour {
 			gameObject.GetComponent<MeshRenderer>().enabled 			= false;
 			button.transform.GetChild(0).gameObject.SetActive(false);
 			button.GetComponent<MeshRenderer>().enabled 				= true;
-			button.GetComponent<ScaleTo>().enabled											= true;
+			button.GetComponent<ScaleTo>().enabled = true;
 		}
 	}//mouse up ends
 
@@ -138,7 +138,7 @@ public class LeafDragScript : MonoBehaviour {
 			gameObject.GetComponent<MeshRenderer>().enabled = false;
 			button.transform.GetChild(0).gameObject.SetActive(false);
 			button.GetComponent<MeshRenderer>().enabled = true;
-			button.GetComponent<ScaleTo>().enabled											= true;
+			button.GetComponent<ScaleTo>().enabled = true;
 		}
 	}//animation program ends
 
